@@ -20,7 +20,7 @@ namespace FntCombiner
                 using (OpenFileDialog openPngDialog = new OpenFileDialog())
                 {
                     openPngDialog.Filter = "png files|*.png";
-                    openPngDialog.InitialDirectory = openFntDialog.InitialDirectory;
+                    openPngDialog.InitialDirectory = Path.GetDirectoryName(openFntDialog.FileName);
                     if (openPngDialog.ShowDialog() != DialogResult.OK)
                         return;
                     // The output is built before the save dialog, so unreadable inputs throw
